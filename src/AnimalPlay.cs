@@ -127,7 +127,7 @@ public class AnimalPlay : MonoBehaviour {
 			// Escape does nothing while panel 11 or 12 was the last one shown.
 			if(lastUi == 11 || lastUi == 12)
 				return;
-			if(sceneLoaded && GameStart){
+			if(sceneLoaded && (GameStart || UI[3].activeSelf)){
 				RandomAd.AdLoaded = false;
 				// UI[3] is the pause panel, so Escape pauses when it is hidden.
 				if(UI[3].activeSelf == false)
