@@ -342,8 +342,8 @@ public class AnimalPlay : MonoBehaviour {
 	public void resetPostion(){
 		// An x of exactly 0 is read as "no stored position".
 		if (newPostion.x == 0) {
-			PlayerVehicle [m].transform.rotation = _EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][m]).transform.rotation;
-			PlayerVehicle [m].transform.position = _EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][m]).transform.position;
+			PlayerVehicle [m].transform.rotation = _EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][m+1]).transform.rotation;
+			PlayerVehicle [m].transform.position = _EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][m+1]).transform.position;
 		}
 		else {
 			PlayerVehicle [m].transform.eulerAngles = new Vector3(newRotaion.x,newRotaion.y,0);

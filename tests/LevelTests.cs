@@ -346,4 +346,18 @@ public class LevelTests {
 			Assert.False(clear());
 		}
 	}
+
+	[Fact]
+	public void ResetPostionPutsTheVehicleBackOnItsSpawnMarkerOrTheStoredPosition() {
+		AnimalPlay play = Start(1);
+		GameObject vehicle = play.PlayerVehicle[0];
+		vehicle.transform.position = new Vector3(5, 0, 5);
+		vehicle.GetComponent<Rigidbody>().velocity = new Vector3(1, 0, 2);
+		Level.Run("click resetPostion");
+		Assert.Equal(Marker(1), vehicle.transform.position);
+		Assert.Equal(new Vector3(0, 0, 0), vehicle.GetComponent<Rigidbody>().velocity);
+		play.newPostion = new Vector3(3, 1, 4);
+		Level.Run("click resetPostion");
+		Assert.Equal(play.newPostion, vehicle.transform.position);
+	}
 }
