@@ -132,7 +132,7 @@ public static class Level {
 		if (!scenes.Contains(Application.loadedLevelName))
 			return Application.loadedLevelName + " loaded: it is not in this project";
 		Transform car = play.transform.parent;
-		return $"{Application.loadedLevelName} | panels {string.Join(",", Enumerable.Range(0, 14).Where(i => play.UI[i].activeSelf))}"
+		return $"{Application.loadedLevelName} level {PlayerPrefs.GetInt("CurrentLevel")} | panels {string.Join(",", Enumerable.Range(0, 14).Where(i => play.UI[i].activeSelf))}"
 			+ $" | parking_txt \"{play.UI[9].transform.GetChild(0).GetComponent<Text>().text}\" | Coin {PlayerPrefs.GetInt("Coin")}"
 			+ $" | TotalScore {PlayerPrefs.GetInt("TotalScore")} | timeLeft {timer.timeLeft:F2} | driving {(car ? Array.IndexOf(play.PlayerVehicle, car.gameObject) + " " + car.gameObject.name : "none")}";
 	}
