@@ -28,7 +28,7 @@ public static class Level {
 		return made;
 	}
 
-	static GameObject Trigger<T>(string name, GameObject parent) where T : Component, new() {
+	static GameObject Collidable<T>(string name, GameObject parent) where T : Component, new() {
 		GameObject made = Make(name, parent);
 		made.AddComponent<Collider>();
 		made.AddComponent<T>();
@@ -76,15 +76,15 @@ public static class Level {
 		}
 		GameObject prefabs = Make("Prefabs", null);
 		prefabs.SetActive(false);
-		GameObject parking = Trigger<AnimalParking>("Parking", prefabs);
-		Trigger<front>("front", parking);
-		Trigger<back>("back", parking);
-		Trigger<left>("left", parking);
-		Trigger<right>("right", parking);
+		GameObject parking = Collidable<AnimalParking>("Parking", prefabs);
+		Collidable<front>("front", parking);
+		Collidable<back>("back", parking);
+		Collidable<left>("left", parking);
+		Collidable<right>("right", parking);
 		play.Enemy_ = new GameObject[] { parking };
 		play.Players = new GameObject[4];
 		for (int i = 0; i < 4; i++) {
-			play.Players[i] = Trigger<Rigidbody>("Vehicle" + i, prefabs);
+			play.Players[i] = Collidable<Rigidbody>("Vehicle" + i, prefabs);
 			play.Players[i].GetComponent<Rigidbody>().isKinematic = true;
 			play.Players[i].AddComponent<AnimalController>().enabled = false;
 			Make("Body", play.Players[i]).AddComponent<Collider>();
