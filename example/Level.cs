@@ -117,7 +117,8 @@ public static class Level {
 				break;
 			case "show":
 				GameObject shown = GameObject.Find(name);
-				Console.WriteLine($"{shown.name}: tag {shown.tag}, position {shown.transform.position}, rotation {shown.transform.rotation}, localRotation {shown.transform.localRotation}");
+				Console.WriteLine($"{shown.name}: tag {shown.tag}, position {shown.transform.position}, rotation {shown.transform.rotation}, localRotation {shown.transform.localRotation}"
+					+ (shown.GetComponent<Rigidbody>() is Rigidbody body ? $", drag {body.drag}" : ""));
 				foreach (MonoBehaviour script in shown.GetComponents<MonoBehaviour>())
 					Console.WriteLine($"  {script.GetType().Name} (enabled {script.enabled}): " + string.Join(", ",
 						script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Select(f => f.Name + " " + f.GetValue(script))));
