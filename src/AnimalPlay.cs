@@ -480,7 +480,7 @@ public class AnimalPlay : MonoBehaviour {
 	public void getMoreTime(){ // panel for get more time
 		if(!GameStart)
 			return;
-		Players[CarNumber-1].GetComponent<Rigidbody>().drag = 0.05f;
+		PlayerVehicle[m].GetComponent<Rigidbody>().drag = 0.05f;
 		if(Mode == mode.Test){
 		if(PlayerPrefs.GetInt("Coin") >= 100  ){
 			timer.timeLeft += 30f;

@@ -94,6 +94,7 @@ public class LevelTests {
 		Level.Run("wait 1");
 		Assert.Equal((0f, 0f), (timer.timeLeft, Time.timeScale));
 		Level.Run("click getMoreTime");
+		Assert.Equal(0.05f, Level.play.transform.parent.GetComponent<Rigidbody>().drag);
 		Assert.Equal(30, timer.timeLeft);
 		Assert.Equal(150 + 100 - 100, PlayerPrefs.GetInt("Coin"));
 		Assert.Equal("5,9", Panels());
