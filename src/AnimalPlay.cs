@@ -617,8 +617,8 @@ public class AnimalPlay : MonoBehaviour {
 	}
 	/// <summary>
 	/// Runs once: it needs carLeft 0 and GameStart true, and it clears GameStart so Timeup and
-	/// levelFailed cannot show their panels afterwards. Progress goes to Car1Level whatever the
-	/// car.
+	/// levelFailed cannot show their panels afterwards. Progress goes to Car1Level or Car2Level, as
+	/// loadCar reads it for this car.
 	/// </summary>
 	public void LeveComplete(){ 	// all object are parked
 		Debug.Log("levelcomplete");
@@ -633,7 +633,7 @@ public class AnimalPlay : MonoBehaviour {
 		PlayerVehicle[m].GetComponent<Rigidbody>().drag = 5f;
 		transform.GetComponent<AudioSource>().enabled = false;
 		Debug.Log (currentlevel);
-		PlayerPrefs.SetInt("Car1Level",currentlevel+1);
+		PlayerPrefs.SetInt("Car"+CarNumber+"Level",currentlevel+1);
 		// Level 20 shows panel 2; other levels show panel 0, since new int[1] holds 0.
 		if(currentlevel == 20){
 			tempObj = new int[1]{2};

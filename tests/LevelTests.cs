@@ -76,12 +76,13 @@ public class LevelTests {
 		Assert.Equal(2, PlayerPrefs.GetInt("Car1Level"));
 		Assert.Equal(2 * 500 + (int)timeLeft * 10, PlayerPrefs.GetInt("TotalScore"));
 
-		Start(20);
+		Start(20, car: 2);
 		for (int i = 0; i < 4; i++) {
 			Level.Run("enter Parking(Clone)");
 			Level.Run("wait 1.5");
 		}
 		Assert.Equal("2", Panels());
+		Assert.Equal((2, 21), (PlayerPrefs.GetInt("Car1Level"), PlayerPrefs.GetInt("Car2Level")));
 	}
 
 	[Fact]
