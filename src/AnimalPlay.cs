@@ -411,12 +411,14 @@ public class AnimalPlay : MonoBehaviour {
 
 	public System.Collections.IEnumerator _switchCar(){
 		yield return new WaitForSeconds(1.5f);
+		while(!GameStart)
+			yield return null;
 		Switch_Animal();
 	}
 
 	/// <summary>
 	/// Each parked vehicle pays coins. The last one completes the level; otherwise control moves to
-	/// the next vehicle after 1.5 s.
+	/// the next vehicle after 1.5 s, or on resume if the level is paused by then.
 	/// </summary>
 	public void enemyDown(){
 		ParkingAreaLeft--;

@@ -13,6 +13,7 @@ public class LevelTests {
 	public LevelTests() {
 		PlayerPrefs.DeleteAll();
 		Advertisement.noneReady = false;
+		Time.timeScale = 1;
 		Console.SetOut(log);
 	}
 
@@ -127,16 +128,19 @@ public class LevelTests {
 
 	[Fact]
 	public void EscapeAndTheButtonsPauseAndResume() {
-		Start(1);
+		AnimalPlay play = Start(1);
+		Level.Run("enter Parking(Clone)");
 		Level.Run("key Escape");
 		Assert.Equal("3", Panels());
 		Assert.False(AnimalPlay.GameStart);
 		Assert.True(AudioListener.pause);
 		float timeLeft = timer.timeLeft;
-		Level.Run("wait 1");
+		Level.Run("wait 2");
 		Assert.Equal(timeLeft, timer.timeLeft);
+		Assert.Equal("3", Panels());
 		Level.Run("key Escape");
 		Assert.Equal("5,9", Panels());
+		Assert.True(Driven(play.PlayerVehicle[1]));
 		Assert.False(AudioListener.pause);
 		Level.Run("click Pause");
 		Assert.Equal("3", Panels());
