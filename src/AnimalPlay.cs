@@ -110,10 +110,10 @@ public class AnimalPlay : MonoBehaviour {
 		Time.timeScale = 1;
 		sceneLoaded = false;
 		levelDone = 0;
-		Ad = GetComponent(typeof(AD)) as AD;
+		Ad = GetComponent<AD>();
 		StartCoroutine(Initializ());
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
-		soundhandler = (soundControll)transform.GetComponent(typeof(soundControll));
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
+		soundhandler = transform.GetComponent<soundControll>();
 		soundhandler.sound_();
 		parkingplaced = true;
 		player1 = false;
@@ -379,8 +379,7 @@ public class AnimalPlay : MonoBehaviour {
 	public void loadGameAssets(){	// load all asset
 		timer.currentLevel = currentlevel;										// send current level to timer Script
 		// timer.timeLeft is static and read by the timer script.
-		float l = (int)levelTimer[CarNumber-1,currentlevel-1];
-		timer.timeLeft = l;
+		timer.timeLeft = levelTimer[CarNumber-1,currentlevel-1];
 		fps = GameObject.Find ("FPS").GetComponent<Text>();
 		fps.gameObject.SetActive (true);
 		parking_txt = GameObject.Find ("parking_txt").GetComponent<Text>();
@@ -409,7 +408,7 @@ public class AnimalPlay : MonoBehaviour {
 		Application.LoadLevel("LevelSelection");
 	}
 
-	public System.Collections.IEnumerator _switchCar(){
+	public IEnumerator _switchCar(){
 		yield return new WaitForSeconds(1.5f);
 		while(!GameStart)
 			yield return null;
@@ -654,7 +653,7 @@ public class AnimalPlay : MonoBehaviour {
 	/// Every 5 s moves parkingArea[1] to the next spawn child and stops after the last. parkingArea
 	/// needs at least two entries.
 	/// </summary>
-	public System.Collections.IEnumerator checkPostion(){
+	public IEnumerator checkPostion(){
 			yield return new WaitForSeconds(5f);
 			if(postionNumber < _EnemyPosition.transform.childCount){
 				parkingArea[1].transform.position = _EnemyPosition.transform.GetChild(postionNumber).transform.position;
@@ -711,7 +710,7 @@ public void Timeup(){ 	// timeup
 	/// Every 2 s alternates between time and score, starting with time, by starting a fresh
 	/// coroutine each round.
 	/// </summary>
-	public System.Collections.IEnumerator showScore(){
+	public IEnumerator showScore(){
 		PlayerVehicle[m].GetComponent<Rigidbody>().drag = 5f;
 		yield return new WaitForSeconds(2);
 		PlayerVehicle[m].GetComponent<Rigidbody>().isKinematic = true;

@@ -41,7 +41,6 @@ namespace UnityEngine {
 		public void SetActive(bool value) { activeSelf = value; }
 		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
 		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
-		public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
 		public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
 		public T GetComponentInParent<T>() {
 			T component = GetComponent<T>();
@@ -76,7 +75,6 @@ namespace UnityEngine {
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		internal virtual Component CopyTo(GameObject owner) {
 			Component copy = (Component)MemberwiseClone();
 			copy.gameObject = owner;
