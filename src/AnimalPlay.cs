@@ -153,9 +153,7 @@ public class AnimalPlay : MonoBehaviour {
 		totalParking =  parkingArea.Length;
 		ParkingAreaLeft = totalParking;
 		yield return new WaitForSeconds(0.1f);
-		float Volume;
-		Volume =	PlayerPrefs.GetFloat("VolumeLevel");
-		transform.GetComponent<AudioSource>().volume = Volume;
+		transform.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("VolumeLevel");
 		yield return new WaitForSeconds(2);
 		uicheck = PlayerPrefs.GetInt("UIcheck");
 		transform.GetComponent<AudioSource>().enabled = true;
@@ -210,16 +208,14 @@ public class AnimalPlay : MonoBehaviour {
 		// totalCoin is this level's running total, and the whole total is added to the stored Coin
 		// each time. After three parkings, stored Coin has grown by 100+200+300 = 600.
 		totalCoin = totalCoin + 100; 
-		int Coin_ = PlayerPrefs.GetInt("Coin") + totalCoin;
-		PlayerPrefs.SetInt("Coin",Coin_);
+		PlayerPrefs.SetInt("Coin",PlayerPrefs.GetInt("Coin") + totalCoin);
 		updateStatus();
 	}
 
 	public void coindeduct(){	// Decrease Point
 		// Takes a flat 100 from both the level total and the stored Coin.
 		totalCoin = totalCoin - 100;
-		int Coin_ = PlayerPrefs.GetInt("Coin") - 100;
-		PlayerPrefs.SetInt("Coin",Coin_);
+		PlayerPrefs.SetInt("Coin",PlayerPrefs.GetInt("Coin") - 100);
 		Debug.Log(totalCoin);
 		updateStatus();
 	}
@@ -327,8 +323,7 @@ public class AnimalPlay : MonoBehaviour {
 				transform.parent = PlayerVehicle[m+i].transform;
 				PlayerVehicle[m+i].tag = "Player";
 				PlayerVehicle[m+i].transform.GetChild(0).tag = "Player";
-			MonoBehaviour Player_controller2  = PlayerVehicle[m+i].GetComponent("AnimalController")as MonoBehaviour;
-			Player_controller2.enabled = true;
+			Player_controller.enabled = true;
 				PlayerVehicle[m+i].GetComponent<Rigidbody>().isKinematic = false;
 				AnimalParking.PlayerCar = PlayerVehicle[m+i];
 			m=m+i;
@@ -485,8 +480,7 @@ public class AnimalPlay : MonoBehaviour {
 		if(Mode == mode.Test){
 		if(PlayerPrefs.GetInt("Coin") >= 100  ){
 			timer.timeLeft += 30f;
-			int savecoin = PlayerPrefs.GetInt ("Coin");
-			PlayerPrefs.SetInt ("Coin", savecoin - 100);	// Save Total Point
+			PlayerPrefs.SetInt ("Coin", PlayerPrefs.GetInt ("Coin") - 100);	// Save Total Point
 			updateStatus ();
 			if(tutorial.GetComponent<Tutorial>().tut_active == true){
 				tutorial.SetActive(true);
@@ -702,8 +696,7 @@ public void Timeup(){ 	// timeup
 		}else if(gameState == 2){
 			levelscore = totalParked * 500;
 		}
-		int scoreSave = PlayerPrefs.GetInt("TotalScore") + levelscore;
-		PlayerPrefs.SetInt("TotalScore",scoreSave);
+		PlayerPrefs.SetInt("TotalScore",PlayerPrefs.GetInt("TotalScore") + levelscore);
 	}
 
 	/// <summary>
