@@ -328,8 +328,8 @@ public class AnimalPlay : MonoBehaviour {
 				AnimalParking.PlayerCar = PlayerVehicle[m+i];
 			m=m+i;
 			// Zeroed so resetPostion falls back to the spawn point.
-			newPostion = new Vector3 (0,0,0);
-			newRotaion = new Vector3 (0,0,0);
+			newPostion = Vector3.zero;
+			newRotaion = Vector3.zero;
 				Debug.Log(m+i);	
 			}
 		}
@@ -345,7 +345,7 @@ public class AnimalPlay : MonoBehaviour {
 			PlayerVehicle [m].transform.position = newPostion;
 		}
 		// Clears velocity so the vehicle does not keep moving after being placed.
-		PlayerVehicle [m].GetComponent<Rigidbody>().velocity = new Vector3 (0, 0, 0);
+		PlayerVehicle [m].GetComponent<Rigidbody>().velocity = Vector3.zero;
 	}
 	/// <summary>
 	/// Picks a spawn child index that is not already in newvalue and not above this level's
@@ -570,7 +570,7 @@ public class AnimalPlay : MonoBehaviour {
 		 PlayerPrefs.SetInt("CurrentLevel",currentlevel + 1);
        currentlevel = PlayerPrefs.GetInt("CurrentLevel");
        for(int j=0;j < level.GetLength(0);j++){				// all level array j value
-            for(int i=0;i < 5;i++){								// 5 level in each array
+            for(int i=0;i < level.GetLength(1);i++){								// 5 level in each array
                 if(level[j,i] == currentlevel){
                     int task = j;
                     Debug.Log(task);

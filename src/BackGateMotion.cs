@@ -37,7 +37,7 @@ public class BackGateMotion : MonoBehaviour {
 	}
 	public void close_gate(){
 		Debug.Log(""+doorAnimationOnTrigger + " doorAnimationOnTrigger");
-		transform.localRotation = Quaternion.Lerp(transform.localRotation, Quaternion.Euler(0, 0, 0), Time.deltaTime * .8f);
+		transform.localRotation = Quaternion.Lerp(transform.localRotation, Quaternion.identity, Time.deltaTime * .8f);
 		Debug.Log (transform.localRotation + " transform.localRotation");
 	}
 }

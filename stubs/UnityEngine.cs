@@ -140,6 +140,7 @@ namespace UnityEngine {
 	public struct Vector3 {
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public override string ToString() { return $"({x:F1}, {y:F1}, {z:F1})"; }
 	}
 
