@@ -80,7 +80,7 @@ public class AnimalPlay : MonoBehaviour {
 	[HideInInspector]public Transform targetObject;
 	private LionControll lionSt;
 	private GameObject carload;
-	private int m;
+	private int currentVehicle;
 	private AD Ad;
 
 	/// <summary>
@@ -183,10 +183,10 @@ public class AnimalPlay : MonoBehaviour {
             tutorial.SetActive(false);
         }
 
-		// Only vehicle m starts with physics and control; the others stay idle until
+		// Only the current vehicle starts with physics and control; the others stay idle until
 		// Switch_Animal.
-		PlayerVehicle[m].GetComponent<Rigidbody>().isKinematic = false;
-		MonoBehaviour Player_controller  = PlayerVehicle[m].GetComponent("AnimalController")as MonoBehaviour;
+		PlayerVehicle[currentVehicle].GetComponent<Rigidbody>().isKinematic = false;
+		MonoBehaviour Player_controller  = PlayerVehicle[currentVehicle].GetComponent("AnimalController")as MonoBehaviour;
 		Player_controller.enabled = true;
 		sceneLoaded = true;
 		Ad.RequestInterstitial();
@@ -289,9 +289,9 @@ public class AnimalPlay : MonoBehaviour {
 		
 		carLeft = PlayerVehicle.Length;
 		Debug.Log(carLeft);
-		PlayerPrefs.SetString ("carName", PlayerVehicle [m].name);
+		PlayerPrefs.SetString ("carName", PlayerVehicle [currentVehicle].name);
 		GameStart = true;
-		AnimalParking.PlayerCar = PlayerVehicle[m];
+		AnimalParking.PlayerCar = PlayerVehicle[currentVehicle];
 		newvalue = new int[_EnemyPosition.transform.childCount];
 		// 100 marks an empty slot. _RandomNumber never accepts an index above the playerPostion
 		// limit, so 100 cannot clash. The spawn markers are also hidden here.
@@ -302,50 +302,50 @@ public class AnimalPlay : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// For i = 0, vehicle m still has control, so it is released and retagged "collision". For i =
-	/// 1, vehicle m+1 takes control and m advances by one. There must be a vehicle at m+1;
-	/// enemyDown calls this only while carLeft is nonzero.
+	/// For i = 0, the current vehicle still has control, so it is released and retagged "collision".
+	/// For i = 1, the next vehicle takes control and currentVehicle advances by one. There must be a
+	/// next vehicle; enemyDown calls this only while carLeft is nonzero.
 	/// </summary>
 	public void Switch_Animal(){
 		for(int i=0;i<2;i++){
-			Debug.Log(m+i);
-		MonoBehaviour Player_controller  = PlayerVehicle[m+i].GetComponent("AnimalController")as MonoBehaviour;
+			Debug.Log(currentVehicle+i);
+		MonoBehaviour Player_controller  = PlayerVehicle[currentVehicle+i].GetComponent("AnimalController")as MonoBehaviour;
 		if(Player_controller.enabled){
 			Player_controller.enabled = false;
-				PlayerVehicle[m+i].tag = "collision";
-				PlayerVehicle[m+i].transform.GetChild(0).tag = "collision";
+				PlayerVehicle[currentVehicle+i].tag = "collision";
+				PlayerVehicle[currentVehicle+i].transform.GetChild(0).tag = "collision";
 		}else{
 				tempObj = new int[2]{5,9};
 				SetActiveItem(tempObj);
 				lastUi = 9;
-				transform.position = PlayerVehicle[m+i].transform.position;
-				transform.rotation = PlayerVehicle[m+i].transform.rotation;
-				transform.parent = PlayerVehicle[m+i].transform;
-				PlayerVehicle[m+i].tag = "Player";
-				PlayerVehicle[m+i].transform.GetChild(0).tag = "Player";
+				transform.position = PlayerVehicle[currentVehicle+i].transform.position;
+				transform.rotation = PlayerVehicle[currentVehicle+i].transform.rotation;
+				transform.parent = PlayerVehicle[currentVehicle+i].transform;
+				PlayerVehicle[currentVehicle+i].tag = "Player";
+				PlayerVehicle[currentVehicle+i].transform.GetChild(0).tag = "Player";
 			Player_controller.enabled = true;
-				PlayerVehicle[m+i].GetComponent<Rigidbody>().isKinematic = false;
-				AnimalParking.PlayerCar = PlayerVehicle[m+i];
-			m=m+i;
+				PlayerVehicle[currentVehicle+i].GetComponent<Rigidbody>().isKinematic = false;
+				AnimalParking.PlayerCar = PlayerVehicle[currentVehicle+i];
+			currentVehicle=currentVehicle+i;
 			// Zeroed so resetPostion falls back to the spawn point.
 			newPostion = Vector3.zero;
 			newRotaion = Vector3.zero;
-				Debug.Log(m+i);	
+				Debug.Log(currentVehicle+i);	
 			}
 		}
 	}
 	public void resetPostion(){
 		// An x of exactly 0 is read as "no stored position".
 		if (newPostion.x == 0) {
-			PlayerVehicle [m].transform.rotation = _EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][m+1]).transform.rotation;
-			PlayerVehicle [m].transform.position = _EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][m+1]).transform.position;
+			PlayerVehicle [currentVehicle].transform.rotation = _EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][currentVehicle+1]).transform.rotation;
+			PlayerVehicle [currentVehicle].transform.position = _EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][currentVehicle+1]).transform.position;
 		}
 		else {
-			PlayerVehicle [m].transform.eulerAngles = new Vector3(newRotaion.x,newRotaion.y,0);
-			PlayerVehicle [m].transform.position = newPostion;
+			PlayerVehicle [currentVehicle].transform.eulerAngles = new Vector3(newRotaion.x,newRotaion.y,0);
+			PlayerVehicle [currentVehicle].transform.position = newPostion;
 		}
 		// Clears velocity so the vehicle does not keep moving after being placed.
-		PlayerVehicle [m].GetComponent<Rigidbody>().velocity = Vector3.zero;
+		PlayerVehicle [currentVehicle].GetComponent<Rigidbody>().velocity = Vector3.zero;
 	}
 	/// <summary>
 	/// Picks a spawn child index that is not already in newvalue and not above this level's
@@ -476,7 +476,7 @@ public class AnimalPlay : MonoBehaviour {
 	public void getMoreTime(){ // panel for get more time
 		if(!GameStart)
 			return;
-		PlayerVehicle[m].GetComponent<Rigidbody>().drag = 0.05f;
+		PlayerVehicle[currentVehicle].GetComponent<Rigidbody>().drag = 0.05f;
 		if(Mode == mode.Test){
 		if(PlayerPrefs.GetInt("Coin") >= 100  ){
 			timer.timeLeft += 30f;
@@ -519,14 +519,14 @@ public class AnimalPlay : MonoBehaviour {
 	/// </summary>
 	public void DeleteUnusedItem(GameObject[] obj,int carN){		// destroy unused arrows
 		int i = 0;
-		foreach(GameObject FD in obj){
+		foreach(GameObject item in obj){
 			if(i == carN)
 			{
 				i++;
 				continue;
 			}
 			i++;
-			Destroy(FD);
+			Destroy(item);
 		}
 	}
 	/// <summary>
@@ -625,7 +625,7 @@ public class AnimalPlay : MonoBehaviour {
 			tutorial.SetActive(false);
 		GameStart = false;
 
-		PlayerVehicle[m].GetComponent<Rigidbody>().drag = 5f;
+		PlayerVehicle[currentVehicle].GetComponent<Rigidbody>().drag = 5f;
 		transform.GetComponent<AudioSource>().enabled = false;
 		Debug.Log (currentlevel);
 		PlayerPrefs.SetInt("Car"+CarNumber+"Level",currentlevel+1);
@@ -704,9 +704,9 @@ public void Timeup(){ 	// timeup
 	/// coroutine each round.
 	/// </summary>
 	public IEnumerator showScore(){
-		PlayerVehicle[m].GetComponent<Rigidbody>().drag = 5f;
+		PlayerVehicle[currentVehicle].GetComponent<Rigidbody>().drag = 5f;
 		yield return new WaitForSeconds(2);
-		PlayerVehicle[m].GetComponent<Rigidbody>().isKinematic = true;
+		PlayerVehicle[currentVehicle].GetComponent<Rigidbody>().isKinematic = true;
 		Text score = GameObject.Find("score_txt").GetComponent<Text>();
 		if(showTime)
 			score.text = "Score : " + levelscore;
