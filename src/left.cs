@@ -18,16 +18,16 @@ public class left : MonoBehaviour
 
     }
 
-    public void OnTriggerEnter(Collider _left)
+    public void OnTriggerEnter(Collider other)
     {
-        if (_left.gameObject.tag == "Player")
+        if (other.gameObject.tag == "Player")
         {
             Left = false;
         }
     }
-    public void OnTriggerExit(Collider _left)
+    public void OnTriggerExit(Collider other)
     {
-        if (_left.gameObject.tag == "Player")
+        if (other.gameObject.tag == "Player")
         {
             Left = true;
         }
